@@ -1,0 +1,126 @@
+using tallaViaCommon.Common.Entity;
+using tallaViaCommon.Utils;
+using zalsaTor.ORM;
+using System;
+using System.Collections.Generic;
+
+namespace zalsaTor.LOG.Entity
+{
+    /// <summary>
+    /// Maps between this entity and the LOGReceiveMsgLog row through GetColumnMap; only the
+    /// properties listed there are copied.
+    /// </summary>
+    public class ReceiveMsgLogEntity : ICommonEntity<LOGReceiveMsgLog>
+    {
+        private int _id;
+        public int Id
+        {
+            get { return _id; }
+            set { _id = value; }
+        }
+
+        private int _type;
+        public int Type
+        {
+            get { return _type; }
+            set { _type = value; }
+        }
+
+        private string _interfaceName;
+        public string InterfaceName
+        {
+            get { return _interfaceName; }
+            set { _interfaceName = value; }
+        }
+
+        private string _requestStr;
+        public string RequestStr
+        {
+            get { return _requestStr; }
+            set { _requestStr = value; }
+        }
+
+        private string _responseStr;
+        public string ResponseStr
+        {
+            get { return _responseStr; }
+            set { _responseStr = value; }
+        }
+
+        private DateTime _receiveTime;
+        public DateTime ReceiveTime
+        {
+            get { return _receiveTime; }
+            set { _receiveTime = value; }
+        }
+
+        private string _remark;
+
+        public string Remark
+        {
+            get { return _remark; }
+            set { _remark = value; }
+        }
+
+
+        public ReceiveMsgLogEntity() { }
+
+        /// <summary>
+        /// Fills this entity from a received-message row using the column map.
+        /// </summary>
+        public ReceiveMsgLogEntity(LOGReceiveMsgLog receive)
+        {
+            EntityPropHelper<ReceiveMsgLogEntity, LOGReceiveMsgLog>.CopyProp(receive, this, GetColumnMap());
+        }
+
+        /// <summary>
+        /// Keys are entity property names and values are column names; both sides must change
+        /// together when a property or column is renamed.
+        /// </summary>
+        public static Dictionary<string, string> GetColumnMap()
+        {
+            Dictionary<string, string> columns = new Dictionary<string, string>
+            {
+               {"Id",      "id" },
+               {"Type",    "type"  },
+               {"InterfaceName",    "interfacename"},
+               {"RequestStr",    "requeststr"},
+               {"ResponseStr",  "responsestr"},
+               {"ReceiveTime",    "receivetime"},
+               {"Remark",    "remark"}
+            };
+            return columns;
+        }
+
+        /// <summary>
+        /// Builds a new LOGReceiveMsgLog row from this entity; unmapped properties keep the row's
+        /// defaults.
+        /// </summary>
+        public LOGReceiveMsgLog ToOrm()
+        {
+            LOGReceiveMsgLog orm = new LOGReceiveMsgLog();
+            EntityPropHelper<ReceiveMsgLogEntity, LOGReceiveMsgLog>.CopyProp(this, orm, GetColumnMap());
+            return orm;
+        }
+
+        /// <summary>
+        /// Returns the input unchanged when it is not a mapped property name.
+        /// </summary>
+        public static string GetColumnName(string name)
+        {
+            Dictionary<string, string> columns = GetColumnMap();
+            if (columns.ContainsKey(name))
+            {
+                return columns[name];
+            }
+            return name;
+        }
+
+
+        public static string GetTableName()
+        {
+            return "[dbo].[LOGReceiveMsgLog]";
+        }
+
+    }
+}
