@@ -10,7 +10,7 @@ namespace zalsaTor.LOG.Entity
     /// Maps between this entity and the DEVAlert row through GetColumnMap, so a property missing
     /// from the map is never copied in either direction.
     /// </summary>
-    public class AlertEntity : ICommonEntity<DEVAlert>
+    public partial class AlertEntity : ICommonEntity<DEVAlert>
     {
         private int _id;
         public int Id

@@ -19,7 +19,7 @@ namespace zalsaTor.LOG.Entity
         public int IsOk { get; set; }
         public int IsMailed { get; set; }
         public DateTime CreateTime { get; set; }
-        public DateTime FinishTime { get; set; }
+        public DateTime UpdateTime { get; set; }
         public string ResMsg { get; set; }
 
         public FailSentMessageEntity() { }

@@ -55,6 +55,7 @@ namespace zalsaTor.LOG.Entity
                 {"ToPlaceCode","toplacecode"},
                 {"CreateTime","createtime"},
                 {"UpdateTime","updatetime"},
+                {"Type","type"},
                 {"EquipId","equipid"},
                 {"EquipName","equipname"},
                 {"MaterialId","materialid"},

@@ -10,7 +10,7 @@ namespace zalsaTor.LOG.Entity
     /// Maps between this entity and the LOGReceiveMsgLog row through GetColumnMap; only the
     /// properties listed there are copied.
     /// </summary>
-    public class ReceiveMsgLogEntity : ICommonEntity<LOGReceiveMsgLog>
+    public partial class ReceiveMsgLogEntity : ICommonEntity<LOGReceiveMsgLog>
     {
         private int _id;
         public int Id

@@ -10,7 +10,7 @@ namespace zalsaTor.LOG.Entity
     /// Maps between this entity and the LOGSendMsgLog row through GetColumnMap; only the properties
     /// listed there are copied.
     /// </summary>
-    public class SendMsgLogEntity : ICommonEntity<LOGSendMsgLog>
+    public partial class SendMsgLogEntity : ICommonEntity<LOGSendMsgLog>
     {
         private int _id;
         public int Id
