@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Resources;
 using SqlServerStandIn;
+using WipStandIn;
 using Xunit;
 using zalsaTor.LOG.Service;
 
@@ -29,6 +30,11 @@ namespace zalsaTor.Tests
         public static string Setting(string name)
         {
             return new ResourceManager("zalsaTor.Properties.Resources", typeof(OperationService).Assembly).GetString(name);
+        }
+
+        public static WipServer StartWip()
+        {
+            return new WipServer(Setting("WipUrl"), Setting("WipUrl2"));
         }
 
         public static void Execute(string text, params SqlParameter[] parameters)
