@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -66,11 +65,11 @@ namespace zalsaTor.Tests
             Assert.Equal((0, 3), (Row(refused).isok, Row(refused).retrytimes));
 
             int unreachable = Insert("pushstatusforheattrans", "{\"taskNo\":\"T2\"}");
-            int logged = ErrorsLogged();
+            int logged = StandIns.Logged("FailSentMessageService.ReSend: ");
             Assert.False(FailSentMessageService.GetInstance().ReSend(unreachable, out string error));
             Assert.NotEmpty(error);
             Assert.Equal((0, 3), (Row(unreachable).isok, Row(unreachable).retrytimes));
-            Assert.Equal(logged + 1, ErrorsLogged());
+            Assert.Equal(logged + 1, StandIns.Logged("FailSentMessageService.ReSend: "));
         }
 
         [Fact]
@@ -88,13 +87,6 @@ namespace zalsaTor.Tests
                 var body = JObject.Parse(call.Body);
                 Assert.Equal(("T9", "PC9", "库位已满"), ((string)body["taskNo"], (string)body["processCardNumber"], (string)body["exceptionMsg"]));
             }
-        }
-
-        private static int ErrorsLogged()
-        {
-            string dir = StandIns.Setting("LogDir");
-            return !Directory.Exists(dir) ? 0 : Directory.GetFiles(dir).SelectMany(File.ReadAllLines)
-                .Count(line => line.Contains("FailSentMessageService.ReSend: "));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 using zalsaTor.LOG.Entity;
@@ -32,22 +31,15 @@ namespace zalsaTor.Tests
         public void SaveThatCannotBeStoredLogsTheErrorAndThrowsNothing()
         {
             string account = "long" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            int before = SaveErrorsLogged();
+            int before = StandIns.Logged("OperationService.Save: ");
 
             OperationService.GetInstance().Save(new OperationEntity { WbLogacCount = account, WbLogTxt = new string('x', 256) });
 
-            Assert.Equal(before + 1, SaveErrorsLogged());
+            Assert.Equal(before + 1, StandIns.Logged("OperationService.Save: "));
             using (var db = new DbModelLog())
             {
                 Assert.Equal(0, db.LOGOperations.Count(x => x.wblogaccount == account));
             }
-        }
-
-        private static int SaveErrorsLogged()
-        {
-            string dir = StandIns.Setting("LogDir");
-            return !Directory.Exists(dir) ? 0 : Directory.GetFiles(dir).SelectMany(File.ReadAllLines)
-                .Count(line => line.Contains("OperationService.Save: "));
         }
     }
 }

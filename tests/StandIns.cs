@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Resources;
 using SqlServerStandIn;
 using WipStandIn;
@@ -30,6 +31,15 @@ namespace zalsaTor.Tests
         public static string Setting(string name)
         {
             return new ResourceManager("zalsaTor.Properties.Resources", typeof(OperationService).Assembly).GetString(name);
+        }
+
+        /// <summary>
+        /// How many lines of the text log under LogDir hold the marker.
+        /// </summary>
+        public static int Logged(string marker)
+        {
+            string dir = Setting("LogDir");
+            return !Directory.Exists(dir) ? 0 : Directory.GetFiles(dir).SelectMany(File.ReadAllLines).Count(line => line.Contains(marker));
         }
 
         public static WipServer StartWip()
