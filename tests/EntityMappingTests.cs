@@ -26,6 +26,7 @@ namespace zalsaTor.Tests
         {
             AssertRoundTrip(new DEVAlert { id = 1, name = "堆垛机1", type = 2, equipid = "E01", alertcode = "A100", alertname = "超时", isfinished = 1, eventcode = 7, createtime = T1, finishtime = T2 },
                 r => new AlertEntity(r).ToOrm());
+            Assert.Equal("A100", new AlertEntity(new AlertEntity { Code = "A100" }.ToOrm()).Code);
             AssertRoundTrip(new LOGERRORFailSentMessage { id = 2, url = "equipstatus", requeststr = "{\"a\":1}", retrytimes = 3, isok = 1, ismailed = 1, createtime = T1, updatetime = T2, resmsg = "ok" },
                 r => new FailSentMessageEntity(r).ToOrm());
             // toplaceid and equipid are int? in the row and int in the entity.

@@ -44,17 +44,19 @@ namespace zalsaTor.Tests
             Assert.Equal((2, 45), byMachine["输送线2"]);
 
             var byCode = AlertService.GetInstance().GetAlertByAlertCode(start, end).OrderBy(x => x.alertcode).Select(x => (x.alertcode, x.alertcount, x.datediffs));
-            Assert.Equal(new[] { ((string)null, 0, 45), ("A1", 2, 30), ("A2", 1, 90) }, byCode);
+            Assert.Equal(new (string, int, int?)[] { (null, 0, 45), ("A1", 2, 30), ("A2", 1, 90) }, byCode);
         }
 
         [Fact]
-        public void AReportWhoseQueryFailsReturnsNull()
+        public void AGroupWhoseAlarmsAreAllOpenIsCountedWithNoDowntime()
         {
-            // A code whose alarms are all open sums no downtime: NULL cannot fill datediffs.
             DateTime start = new DateTime(2033, 1, 1);
             Add(Alert("堆垛机3", "A9", start.AddHours(1), null));
 
-            Assert.Null(AlertService.GetInstance().GetAlertByAlertCode(start, start.AddDays(1)));
+            var byMachine = AlertService.GetInstance().GetAlertByMachine(start, start.AddDays(1)).Single();
+            Assert.Equal(("堆垛机3", 1, (int?)null), (byMachine.name, byMachine.devalertcount, byMachine.datediffs));
+            var byCode = AlertService.GetInstance().GetAlertByAlertCode(start, start.AddDays(1)).Single();
+            Assert.Equal(("A9", 1, (int?)null), (byCode.alertcode, byCode.alertcount, byCode.datediffs));
         }
 
         [Fact]

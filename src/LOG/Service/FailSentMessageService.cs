@@ -118,9 +118,9 @@ namespace zalsaTor.LOG.Service
                 catch (Exception ex)
                 {
                     msg = ex.Message;
-                    // The record is loaded again before marking the failure, and this attempt
-                    // still counts toward retrytimes.
-                    m = db.LOGERRORFailSentMessages.FirstOrDefault(x => x.id == id);
+                    // The record is loaded again before marking the failure, dropping what a failed
+                    // save left on it, and this attempt counts once toward retrytimes.
+                    db.Entry(m).Reload();
                     m.isok = 0;
                     m.updatetime = DateTime.Now;
                     m.retrytimes += 1;

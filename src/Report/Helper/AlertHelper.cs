@@ -9,7 +9,7 @@ namespace zalsaTor.Report.Helper
         public int equipid { get; set; }
         public string name { get; set; }
         public string alertcode { get; set; }
-        public int datediffs { get; set; }
+        public int? datediffs { get; set; }
         public int alertcount { get; set; }
         public int devalertcount { get; set; }
     }
