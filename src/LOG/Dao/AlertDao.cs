@@ -33,8 +33,8 @@ namespace zalsaTor.LOG.Dao
 
         #region 必须实现的方法
         /// <summary>
-        /// For example, "CreateTime" gives "alarmdate" and "Content" gives "alarmtxt". Unlisted
-        /// names pass through unchanged.
+        /// For example, "CreateTime" gives "createtime" and "Code" passes through, as it is not in
+        /// the map. Unlisted names pass through unchanged.
         /// </summary>
         protected override string GetColumnName(string name)
         {
@@ -46,14 +46,14 @@ namespace zalsaTor.LOG.Dao
             return AlertEntity.GetTableName();
         }
 
-        protected override AlertEntity ToEntity(DEVAlert receive)
+        protected override AlertEntity ToEntity(DEVAlert alert)
         {
-            return new AlertEntity(receive);
+            return new AlertEntity(alert);
         }
 
-        protected override DEVAlert ToOrm(AlertEntity receive)
+        protected override DEVAlert ToOrm(AlertEntity alert)
         {
-            return receive.ToOrm();
+            return alert.ToOrm();
         }
 
         /// <summary>

@@ -45,14 +45,14 @@ namespace zalsaTor.LOG.Dao
             return FailSentMessageEntity.GetTableName();
         }
 
-        protected override FailSentMessageEntity ToEntity(LOGERRORFailSentMessage receive)
+        protected override FailSentMessageEntity ToEntity(LOGERRORFailSentMessage failSentMessage)
         {
-            return new FailSentMessageEntity(receive);
+            return new FailSentMessageEntity(failSentMessage);
         }
 
-        protected override LOGERRORFailSentMessage ToOrm(FailSentMessageEntity receive)
+        protected override LOGERRORFailSentMessage ToOrm(FailSentMessageEntity failSentMessage)
         {
-            return receive.ToOrm();
+            return failSentMessage.ToOrm();
         }
 
         /// <summary>

@@ -46,14 +46,14 @@ namespace zalsaTor.LOG.Dao
             return InOutStorageDetailEntity.GetTableName();
         }
 
-        protected override InOutStorageDetailEntity ToEntity(InOutStorageDetail receive)
+        protected override InOutStorageDetailEntity ToEntity(InOutStorageDetail inOutStorageDetail)
         {
-            return new InOutStorageDetailEntity(receive);
+            return new InOutStorageDetailEntity(inOutStorageDetail);
         }
 
-        protected override InOutStorageDetail ToOrm(InOutStorageDetailEntity receive)
+        protected override InOutStorageDetail ToOrm(InOutStorageDetailEntity inOutStorageDetail)
         {
-            return receive.ToOrm();
+            return inOutStorageDetail.ToOrm();
         }
 
         /// <summary>

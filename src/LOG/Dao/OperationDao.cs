@@ -46,14 +46,14 @@ namespace zalsaTor.LOG.Dao
             return OperationEntity.GetTableName();
         }
 
-        protected override OperationEntity ToEntity(LOGOperation receive)
+        protected override OperationEntity ToEntity(LOGOperation operation)
         {
-            return new OperationEntity(receive);
+            return new OperationEntity(operation);
         }
 
-        protected override LOGOperation ToOrm(OperationEntity receive)
+        protected override LOGOperation ToOrm(OperationEntity operation)
         {
-            return receive.ToOrm();
+            return operation.ToOrm();
         }
 
         /// <summary>

@@ -27,9 +27,9 @@ namespace zalsaTor.LOG.Entity
         /// <summary>
         /// Fills this entity from an ORM row by the names listed in the column map.
         /// </summary>
-        public FailSentMessageEntity(LOGERRORFailSentMessage alert)
+        public FailSentMessageEntity(LOGERRORFailSentMessage failSentMessage)
         {
-            EntityPropHelper<FailSentMessageEntity, LOGERRORFailSentMessage>.CopyProp(alert, this, GetColumnMap());
+            EntityPropHelper<FailSentMessageEntity, LOGERRORFailSentMessage>.CopyProp(failSentMessage, this, GetColumnMap());
         }
 
         /// <summary>

@@ -27,9 +27,9 @@ namespace zalsaTor.LOG.Entity
         /// <summary>
         /// Copies from the ORM row for the names present in the column map.
         /// </summary>
-        public InOutStorageDetailEntity(InOutStorageDetail alert)
+        public InOutStorageDetailEntity(InOutStorageDetail inOutStorageDetail)
         {
-            EntityPropHelper<InOutStorageDetailEntity, InOutStorageDetail>.CopyProp(alert, this, GetColumnMap());
+            EntityPropHelper<InOutStorageDetailEntity, InOutStorageDetail>.CopyProp(inOutStorageDetail, this, GetColumnMap());
         }
 
         /// <summary>

@@ -26,9 +26,9 @@ namespace zalsaTor.LOG.Entity
         /// <summary>
         /// Copies from the ORM row using the map, so "Id" is read from the "wbdatalogid" name.
         /// </summary>
-        public OperationEntity(LOGOperation alert)
+        public OperationEntity(LOGOperation operation)
         {
-            EntityPropHelper<OperationEntity, LOGOperation>.CopyProp(alert, this, GetColumnMap());
+            EntityPropHelper<OperationEntity, LOGOperation>.CopyProp(operation, this, GetColumnMap());
         }
 
         /// <summary>

@@ -41,13 +41,13 @@ namespace zalsaTor.LOG.Service
         /// Errors are written to the text log and swallowed, so the caller never learns that the
         /// operation record was not saved.
         /// </summary>
-        public void Save(OperationEntity dateLog)
+        public void Save(OperationEntity operation)
         {
             try
             {
                 using (DbModelLog db = new DbModelLog())
                 {
-                    db.LOGOperations.Add(dateLog.ToOrm());
+                    db.LOGOperations.Add(operation.ToOrm());
                     db.SaveChanges();
                 }
             }
