@@ -110,7 +110,7 @@ namespace zalsaTor.LOG.Entity
         /// </summary>
         public static Dictionary<string, string> GetColumnMap()
         {
-            Dictionary<string, string> columns = new Dictionary<string, string>
+            return new Dictionary<string, string>
             {
                {"Id",      "id" },
                {"Name",    "name"  },
@@ -123,7 +123,6 @@ namespace zalsaTor.LOG.Entity
                {"CreateTime",    "createtime" },
                {"FinishTime",  "finishtime"}
             };
-            return columns;
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace zalsaTor.LOG.Entity
         /// </summary>
         public static Dictionary<string, string> GetColumnMap()
         {
-            Dictionary<string, string> columns = new Dictionary<string, string>
+            return new Dictionary<string, string>
             {
                {"Id",      "id" },
                {"Type",    "type"  },
@@ -89,7 +89,6 @@ namespace zalsaTor.LOG.Entity
                {"ReceiveTime",    "receivetime"},
                {"Remark",    "remark"}
             };
-            return columns;
         }
 
         /// <summary>

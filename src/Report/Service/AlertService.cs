@@ -47,9 +47,7 @@ namespace zalsaTor.Report.Service
                     // devalertcount 3 and datediffs 120.
                     string sql = @"SELECT  name,COUNT(equipid) as devalertcount, sum(DATEDIFF(SECOND,createtime,finishtime)) as datediffs FROM DEVAlert  WHERE createtime >= @p0 and createtime < @p1 group by name";
 
-                    var datas = db.Database.SqlQuery<AlertHelper>(sql, start, end).ToList();
-
-                    return datas;
+                    return db.Database.SqlQuery<AlertHelper>(sql, start, end).ToList();
 
                 }
                 catch (Exception ex)
@@ -77,9 +75,7 @@ namespace zalsaTor.Report.Service
                     // alertcount 0, though their downtime is still summed.
                     string sql = @"SELECT alertcode, COUNT(alertcode) as alertcount, sum(DATEDIFF(SECOND,createtime,finishtime)) as datediffs FROM DEVAlert  WHERE createtime >= @p0 and createtime < @p1 group by alertcode";
 
-                    var datas = db.Database.SqlQuery<AlertHelper>(sql, start, end).ToList();
-
-                    return datas;
+                    return db.Database.SqlQuery<AlertHelper>(sql, start, end).ToList();
 
                 }
                 catch (Exception ex)

@@ -30,9 +30,7 @@ namespace zalsaTor.Report.Service
                                     where A.type=@p0 and A.updatetime>=@p1 and A.updatetime<@p2 group by B.typename";
 
                     // Arguments map to @p0, @p1 and @p2 in this order.
-                    var datas = db.Database.SqlQuery<InOutHelper>(sql, type,start,end).ToList();
-
-                    return datas;
+                    return db.Database.SqlQuery<InOutHelper>(sql, type,start,end).ToList();
 
                 }
                 catch (Exception ex)
