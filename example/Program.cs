@@ -1,4 +1,4 @@
-// 示例：做宿主程序的那一份——启动两个替身，建表，插入样例行，再通过库的公开调用把每个作业运行一次。
+// 示例：做宿主程序的那一份——启动两个替身，建表，插入样例行，再把库的每个公开调用运行一次。
 using System;
 using System.Configuration;
 using System.Data.SqlClient;
@@ -57,35 +57,35 @@ OperationService.GetInstance().Save(new OperationEntity { WbLogType = 1, WbLogDa
 using (var db = new DbModelLog())
 {
     var saved = new OperationEntity(db.LOGOperations.OrderByDescending(x => x.wbdatalogid).First());
-    Console.WriteLine($"1 Save: LOGOperation #{saved.Id} {saved.WbLogacCount} {saved.WbLogTxt} {saved.WbLogDate:yyyy-MM-dd HH:mm:ss}");
+    Console.WriteLine($"Save: LOGOperation #{saved.Id} {saved.WbLogacCount} {saved.WbLogTxt} {saved.WbLogDate:yyyy-MM-dd HH:mm:ss}");
 }
 
 bool ok = FailSentMessageService.GetInstance().ReSend(resend.id, out string msg);
 using (var db = new DbModelLog())
 {
     var row = db.LOGERRORFailSentMessages.Single(x => x.id == resend.id);
-    Console.WriteLine($"2 ReSend({resend.id}): {ok} \"{msg}\" isok={row.isok} retrytimes={row.retrytimes}; WIP got {wip.Calls.Last().BaseUrl}/{wip.Calls.Last().Interface} {wip.Calls.Last().Body}");
+    Console.WriteLine($"ReSend({resend.id}): {ok} \"{msg}\" isok={row.isok} retrytimes={row.retrytimes}; WIP got {wip.Calls.Last().BaseUrl}/{wip.Calls.Last().Interface} {wip.Calls.Last().Body}");
 }
 
 ok = FailSentMessageService.GetInstance().PushBusinessException(business.id, out msg);
-Console.WriteLine($"3 PushBusinessException({business.id}): {ok} \"{msg}\"; WIP got {wip.Calls.Last().Interface} {wip.Calls.Last().Body}");
+Console.WriteLine($"PushBusinessException({business.id}): {ok} \"{msg}\"; WIP got {wip.Calls.Last().Interface} {wip.Calls.Last().Body}");
 
 foreach (var a in AlertService.GetInstance().GetAlertByMachine(day, day.AddDays(1)))
 {
-    Console.WriteLine($"4 GetAlertByMachine: {a.name} count={a.devalertcount} seconds={a.datediffs}");
+    Console.WriteLine($"GetAlertByMachine: {a.name} count={a.devalertcount} seconds={a.datediffs}");
 }
 foreach (var a in AlertService.GetInstance().GetAlertByAlertCode(day, day.AddDays(1)))
 {
-    Console.WriteLine($"5 GetAlertByAlertCode: {a.alertcode} count={a.alertcount} seconds={a.datediffs}");
+    Console.WriteLine($"GetAlertByAlertCode: {a.alertcode} count={a.alertcount} seconds={a.datediffs}");
 }
 foreach (var m in InOutService.GetInstance().GetMaterial(day, day.AddDays(1), (int)EInOutStorageType.入库))
 {
-    Console.WriteLine($"6 GetMaterial(入库): {m.materialcode} quantity={m.quantity}");
+    Console.WriteLine($"GetMaterial(入库): {m.materialcode} quantity={m.quantity}");
 }
 
 using (var db = new DbModelLog())
 {
     var entity = new FailSentMessageEntity(db.LOGERRORFailSentMessages.Single(x => x.id == business.id));
     var back = entity.ToOrm();
-    Console.WriteLine($"7 Entity round trip: {FailSentMessageEntity.GetTableName()} #{entity.Id} {entity.Url} {FailSentMessageEntity.GetColumnName("UpdateTime")}={back.updatetime:yyyy-MM-dd HH:mm:ss} resmsg={back.resmsg}");
+    Console.WriteLine($"Entity round trip: {FailSentMessageEntity.GetTableName()} #{entity.Id} {entity.Url} {FailSentMessageEntity.GetColumnName("UpdateTime")}={back.updatetime:yyyy-MM-dd HH:mm:ss} resmsg={back.resmsg}");
 }
